@@ -1,5 +1,8 @@
 using UnityEngine;
 
+// NONE is a pause wave; each other name is the name of an enemy's template in the pool.
+public enum enemyNames { NONE, Zombie, Skeleton }
+
 [System.Serializable]
 public class Wave{
 	public string caption;
@@ -79,7 +82,7 @@ public class EnemySpawner : MonoBehaviour {
 					}
 			}
 			
-			if (pool.Pool.length > 0)
+			if (pool.Pool.Length > 0)
 				isEmpty = false;
 	}
 	

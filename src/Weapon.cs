@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Weapon : MonoBehaviour {
+	public float attackDistance;
+	public GameObject weaponTrail;
+}
