@@ -18,8 +18,8 @@ public class Dynamic_PathFinding : MonoBehaviour {
 	private bool noObstacles = false;
 	private int dir = 1;
 	
-	private float exTime = 0;
-	private float exMaxTime = 0;
+	private float uncollideTime = 0;
+	private float directionChangeTime = 0;
 	
 	private Vector3 startPatrolPosition;
 	
@@ -28,7 +28,7 @@ public class Dynamic_PathFinding : MonoBehaviour {
 		// dir at -1 or 1.
 		dir = UnityEngine.Random.Range(-1,1);
 		if (dir == 0) dir = 1;
-		exMaxTime = Time.time + timeToDirectionChange;
+		directionChangeTime = Time.time + timeToDirectionChange;
 	}
 	
 	public virtual void PathFinding (GameObject target)
@@ -54,15 +54,15 @@ public class Dynamic_PathFinding : MonoBehaviour {
 			if (frontCollision == false && inCollision == true) {
 				// Probes the side opposite the turn. While it touches something, the
 				// leave-collision deadline is pushed back by timeToUncollideState.
-				if (Physics.Raycast(transform.position, (float)(-dir) * transform.right,out hit, sensDistance)) {
+				if (Physics.Raycast(transform.position, -dir * transform.right,out hit, sensDistance)) {
 					Debug.DrawRay(transform.position, transform.right, Color.red);
 					sideCollision = true;
-					exTime = Time.time + timeToUncollideState;
+					uncollideTime = Time.time + timeToUncollideState;
 				}
 				else {
 					transform.Rotate(Vector3.up, -dir*rotationSpeed*Time.deltaTime);
 					sideCollision = false;
-					if (sideCollision == false && Time.time > exTime) inCollision = false;
+					if (sideCollision == false && Time.time > uncollideTime) inCollision = false;
 				}
 			}
 			
@@ -77,9 +77,9 @@ public class Dynamic_PathFinding : MonoBehaviour {
 		
 		// While blocked, dir flips after timeToDirectionChange seconds, then every twice that (10
 		// s, then every 20 s).
-		if (!(Time.time <= exMaxTime) && !noObstacles) {
+		if (Time.time > directionChangeTime && !noObstacles) {
 			dir = -dir;
-			exMaxTime = Time.time + timeToDirectionChange * 2;
+			directionChangeTime = Time.time + timeToDirectionChange * 2;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[System.Serializable()]
+[System.Serializable]
 public class Monolog : MonoBehaviour {
 	public MenuWindow window;
 	public int textElementID;
