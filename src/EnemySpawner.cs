@@ -55,30 +55,24 @@ public class EnemySpawner : MonoBehaviour {
 	}
 	
 	public virtual void  EmittPickups (){
-		GameObject pickupObject = null;
+		GameObject enemyObject = null;
 			
 		// A wave with enemyNames.NONE acts as a pause: its timer still ticks but nothing is taken
 		// from the pool.
 		if (!isEmpty && waves[currentWave].enemyName != enemyNames.NONE)
 			{
-				pickupObject = pool.GetObjectByName(waves[currentWave].enemyName.ToString());
+				enemyObject = pool.GetObjectByName(waves[currentWave].enemyName.ToString());
 				
-				if (pickupObject)
+				if (enemyObject)
 					{		
-						Vector3 pickupPosition = pickupObject.transform.position;
+						Vector3 enemyPosition = enemyObject.transform.position;
 						// Each axis gets its own Random.onUnitSphere sample, so offsets stay
 						// within plus or minus randomizePosition per axis without being one point
 						// on a sphere.
-						pickupPosition.x = transform.position.x + positionShift.x + Random.onUnitSphere.x * randomizePosition.x;
-						pickupObject.transform.position = pickupPosition;
-
-						pickupPosition = pickupObject.transform.position;
-						pickupPosition.y = transform.position.y + positionShift.y + Random.onUnitSphere.y * randomizePosition.y;
-						pickupObject.transform.position = pickupPosition;
-						
-						pickupPosition = pickupObject.transform.position;
-						pickupPosition.z = transform.position.z + positionShift.z + Random.onUnitSphere.z * randomizePosition.z;
-						pickupObject.transform.position = pickupPosition;
+						enemyPosition.x = transform.position.x + positionShift.x + Random.onUnitSphere.x * randomizePosition.x;
+						enemyPosition.y = transform.position.y + positionShift.y + Random.onUnitSphere.y * randomizePosition.y;
+						enemyPosition.z = transform.position.z + positionShift.z + Random.onUnitSphere.z * randomizePosition.z;
+						enemyObject.transform.position = enemyPosition;
 					}
 			}
 			

@@ -34,13 +34,13 @@ public class GlobalMap : MonoBehaviour {
 		if (guiSkin)
 			GUI.skin = guiSkin;
 		
-		Texture tempTexture = null;
+		Texture buttonTexture = null;
 		if (mapShown)
-			tempTexture = closeButtonMap;
+			buttonTexture = closeButtonMap;
 		else
-			tempTexture = buttonMap;
+			buttonTexture = buttonMap;
 		
-		if (GUI.Button(new Rect(Screen.width - 90, 0, 90, 60), tempTexture))
+		if (GUI.Button(new Rect(Screen.width - 90, 0, 90, 60), buttonTexture))
 			ShowMap(!mapShown);
 		
 		if (mapShown)
@@ -126,8 +126,6 @@ public class GlobalMap : MonoBehaviour {
 					// Fragment centres start half a fragment in from the parent's minimum edge;
 					// with parent width 10 and 10 columns, column 0 sits at minimum plus 0.5.
 					fragmentPosition.x = transform.position.x - collider.bounds.extents.x + mapFragment.collider.bounds.size.x/2 + x*mapFragment.collider.bounds.size.x;
-					mapFragment.transform.position = fragmentPosition;
-					fragmentPosition = mapFragment.transform.position;
 					fragmentPosition.z = transform.position.z - collider.bounds.extents.z + mapFragment.collider.bounds.size.z/2 + y*mapFragment.collider.bounds.size.z;
 					mapFragment.transform.position = fragmentPosition;
 					

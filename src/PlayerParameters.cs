@@ -103,8 +103,7 @@ public class PlayerParameters : MonoBehaviour {
 		// "_pickup" object placed at the player and retagged. This must run before currentWeapon
 		// is reassigned.
 		if (currentWeapon != 0) {
-			GameObject pickup = null;
-			pickup = equipmentPool.GetObjectByName(weapons[currentWeapon].gameObject.name+"_pickup");
+			GameObject pickup = equipmentPool.GetObjectByName(weapons[currentWeapon].gameObject.name+"_pickup");
 			if (pickup) {
 				pickup.transform.position = transform.position;
 				pickup.tag = "pickup";
@@ -124,8 +123,7 @@ public class PlayerParameters : MonoBehaviour {
 		shields[currentShield].gameObject.SetActiveRecursively(false);
 		
 		if (currentShield != 0) {
-			GameObject pickup = null;
-			pickup = equipmentPool.GetObjectByName(shields[currentShield].gameObject.name+"_pickup");
+			GameObject pickup = equipmentPool.GetObjectByName(shields[currentShield].gameObject.name+"_pickup");
 			if (pickup) {
 				pickup.transform.position = transform.position;
 				pickup.tag = "pickup";
