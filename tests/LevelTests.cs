@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test builds the example's level and drives it as the typed commands do.
-public class JobTests {
-	public JobTests () {
+public class LevelTests {
+	public LevelTests () {
 		Application.LoadLevel(0);
 		Program.Build();
 		Run("wait 0.1");
