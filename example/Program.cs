@@ -1,6 +1,6 @@
-// The start: does the Unity engine's part for one level of the game's scripts and plays it from typed
-// commands. Engine scenes are not written, so the level is made here in code from the real scripts, with
-// blank named placeholders for textures and sounds.
+// Does the Unity engine's part for one level of the game's scripts and plays it from typed commands.
+// There is no scene file, so the level is made here in code from the real scripts, with blank named
+// placeholders for textures and sounds.
 using System;
 using System.Globalization;
 using System.Linq;
